@@ -5,8 +5,8 @@ using System.Text;
 
 /// <summary>
 /// Static fields hold all state so values survive scene loads; one instance is meant to persist via
-/// DontDestroyOnLoad, and each Load method must run before its matching Save, because Save writes
-/// into the static initdata objects that only a Load creates.
+/// DontDestroyOnLoad. The first instance's Start reads every file once a run, before any Update; each
+/// Save writes into its static initdata record, which a Load replaces when it writes a new file.
 /// </summary>
 public class Status : MonoBehaviour
 {
@@ -14,10 +14,10 @@ public class Status : MonoBehaviour
     private string DataPath2 = "TrialSettingData1.json";
     private string DataPath3 = "TrialClearData.json";
     private string DataPath4 = "TrialSettingData2.json";
-    private static StatusData initdata1; 
-    private static SettingData1 initdata2;
-    private static SettingData2 initdata4;
-    private static ClearData initdata3;
+    private static StatusData initdata1 = new StatusData(); 
+    private static SettingData1 initdata2 = new SettingData1();
+    private static SettingData2 initdata4 = new SettingData2();
+    private static ClearData initdata3 = new ClearData();
 
     public static int NowDay = 1;           //プレイヤーの戦った回数
     public static int NowHPitem = 1;         //プレイヤーのアイテム所持数
@@ -97,7 +97,13 @@ public class Status : MonoBehaviour
 
     private void Start()
     {
-        
+        if (Init)
+        {
+            SettingLoad1();
+            SettingLoad2();
+            ClearLoad();
+            Load();
+        }
     }
 
 
