@@ -388,8 +388,9 @@ public class Comunication : MonoBehaviour
             //ここからずっと表示
             sr1.color = new Color(sr1.color.r, sr1.color.g, sr1.color.b, 1f);
             mousedrag1=false;
-            // Clicking the first closing screen goes to the second, or, when NowHPitem is zero,
-            // straight to the third one, which leads into the scene end.
+            // Clicking the first closing screen goes to the second, where a click uses a healing
+            // item, or, when NowHPitem is zero, straight to the third one, which leads into the
+            // scene end.
             if(Input.GetKey(KeyCode.Mouse0)&&Input.GetMouseButtonDown(0)) 
             {
                 Endflag=Endflag+1;
@@ -402,10 +403,20 @@ public class Comunication : MonoBehaviour
         }
 
         //表示の2枚目
-        if(Endflag==1)                        
+        // else: the click that opens this screen does not also use the item.
+        else if(Endflag==1)                        
         {
             sr1.color = new Color(sr1.color.r, sr1.color.g, sr1.color.b, 0f);
             sr2.color = new Color(sr2.color.r, sr2.color.g, sr2.color.b, 1f);
+            // A click uses one healing item and fills the gauge; Resetflag runs Reset next frame,
+            // which lets the stroking go on.
+            if(Input.GetKey(KeyCode.Mouse0)&&Input.GetMouseButtonDown(0)) 
+            {
+                Status.NowHPitem--;
+                hpber.ResetHP();
+                HPReset=true;
+                Resetflag=true;
+            }
         }
 
         //特定条件で表示
