@@ -183,8 +183,8 @@ public class LoadText3 : MonoBehaviour
                 break;
 
             case 1:
-                // TextCount stays 1 while the coroutine runs, so a new coroutine starts every
-                // frame and they all type over the same text.
+                // TextCount is 3 while the coroutine runs, so one typing runs per line.
+                TextCount = 3;
                 StartCoroutine(TextOrderUp());
                 break;
 
