@@ -218,7 +218,6 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController;
         public string state = "";
         float start;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void Play(string stateName)
         {
@@ -226,8 +225,9 @@ namespace UnityEngine
             start = Time.time;
         }
 
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetTrigger(string name) => bools[name] = true;
+        // The controller's transitions are an asset that the stand-in does not have.
+        public void SetBool(string name, bool value) { }
+        public void SetTrigger(string name) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo { state = state, normalizedTime = Time.time - start };
