@@ -100,9 +100,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -239,8 +237,7 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
     }
 
-    public class Texture { }
-    public class Texture2D : Texture { }
+    public class Texture2D { }
 
     public static class Application
     {
@@ -338,7 +335,7 @@ namespace UnityEngine.UI
     public class RawImage : Component
     {
         public Color color = new Color(1, 1, 1, 1);
-        public Texture texture;
+        public Texture2D texture;
     }
 
     public class Slider : Component
