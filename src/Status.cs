@@ -266,7 +266,7 @@ public class Status : MonoBehaviour
             sw.Close();
         }else
         {
-            StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath1);
+            using StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath1);
             strSave = sr.ReadToEnd();
             // A file that is not valid Base64 or was written with different key bytes throws here,
             // before any field is touched.
@@ -366,7 +366,7 @@ public class Status : MonoBehaviour
             sw.Close();
         }else
         {
-            StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath2);
+            using StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath2);
             strSave = sr.ReadToEnd();
             SettingData1 saveData = JsonUtility.FromJson<SettingData1>(ReClipher(strSave));
 
@@ -445,7 +445,7 @@ public class Status : MonoBehaviour
             sw.Close();
         }else
         {
-            StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath4);
+            using StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath4);
             strSave = sr.ReadToEnd();
             SettingData2 saveData = JsonUtility.FromJson<SettingData2>(ReClipher(strSave));
 
@@ -549,7 +549,7 @@ public class Status : MonoBehaviour
             sw.Close();
         }else
         {
-            StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath3);
+            using StreamReader sr = new StreamReader(Application.streamingAssetsPath + "/" + DataPath3);
             strSave = sr.ReadToEnd();
             ClearData saveData = JsonUtility.FromJson<ClearData>(ReClipher(strSave));
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -32,14 +33,18 @@ static class Play
 
     public static string Folder() => Directory.CreateTempSubdirectory("game").FullName;
 
-    /// <summary>Gives Status's statics their starting values, as at a new start of the game.</summary>
+    // Status's statics as the game starts with them, read before any test changes them (the runtime
+    // does not run a type initializer twice).
+    static readonly (FieldInfo field, object value)[] Start = typeof(Status).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+        .Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToArray();
+
+    /// <summary>Gives Status's statics their starting values, and new save records, as at a new start of the game.</summary>
     public static Status Fresh(string dir)
     {
-        foreach (FieldInfo f in typeof(Status).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        foreach (var (field, value) in Start)
         {
-            if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            field.SetValue(null, value == null || field.FieldType.IsValueType ? value : Activator.CreateInstance(field.FieldType));
         }
-        typeof(Status).TypeInitializer.Invoke(null, null);
         Application.streamingAssetsPath = Directory.CreateDirectory(Path.Combine(dir, "save")).FullName;
         return new GameObject("DataObject2").AddComponent<Status>();
     }

@@ -22,13 +22,26 @@ public class SaveDataTests
         status.ClearSave();
         Assert.DoesNotContain("Day", File.ReadAllText(Path.Combine(dir, "save", "TrialStatusData.json")));
 
-        Play.LoadAll(dir);
+        status = Play.LoadAll(dir);
         Assert.Equal(4, Status.NowDay);
         Assert.Equal(12500, Status.SettingSaveData2);
         Assert.Equal(3, Status.NowHPitem);
         Assert.Equal(2, Status.SettingSaveData1);
         Assert.Equal(2, Status.Nowres);
         Assert.True(Status.clearflag1);
+
+        // A run that found the files saves too.
+        Status.SaveDay = 5;
+        Status.Nowres = 1;
+        Status.clearflag2 = true;
+        status.Save();
+        status.SettingSave1();
+        status.SettingSave2();
+        status.ClearSave();
+        Play.LoadAll(dir);
+        Assert.Equal(5, Status.NowDay);
+        Assert.Equal(1, Status.Nowres);
+        Assert.True(Status.clearflag2);
     }
 
     [Fact]
