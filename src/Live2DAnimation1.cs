@@ -71,9 +71,6 @@ public class Live2DAnimation1 : MonoBehaviour
     {
         //idleステートから抜ける 
         animator.SetBool("idle",false);        
-        // This blocks the whole main thread for 200 ms, so the game freezes for that time on each
-        // motion change.
-        System.Threading.Thread.Sleep(200);
 
         //次に再生するアニメーションの名称を引数に取る
         animator.Play(Name);

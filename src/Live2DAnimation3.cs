@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System.Threading;
 
 /// <summary>
 /// Plays the character motion matching the current dialogue line read from LoadText3, then counts
@@ -64,10 +63,6 @@ public class Live2DAnimation3 : MonoBehaviour
     {
 
         animator.SetBool("idle", false);
-
-        // Thread.Sleep blocks the main thread, so each new line freezes the whole game for 200 ms
-        // before the motion starts.
-        Thread.Sleep(200);
         animator.Play(Name);
 
     }

@@ -1,6 +1,10 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class DialogueTests
@@ -63,5 +67,25 @@ public class DialogueTests
         string last = s[6].Split('\n').First(l => l.StartsWith("text Text"));
         Assert.Contains(last + "\n", s[7]);
         Assert.Contains($"asked for {next}", s[8]);
+    }
+
+    [Theory]
+    [InlineData("LoadText")]
+    [InlineData("ClearScene")]
+    [InlineData("LoadText2")]
+    [InlineData("LoadText3")]
+    public void TheClickThatStartsTheNextMotionDoesNotStallTheFrame(string scene)
+    {
+        Play.Fresh(Play.Folder());
+        MethodInfo build = Type.GetType("Program, Example").GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
+        Player.build = name => (bool)build.Invoke(null, new object[] { name });
+        Player.Load(scene);
+        for (int i = 0; i < 60; i++) Player.Frame(false, default);
+        Animator animator = GameObject.Find("setsuna_v").GetComponent<Animator>();
+        string motion = animator.state;
+        Stopwatch watch = Stopwatch.StartNew();
+        Player.Frame(true, default);
+        Assert.InRange(watch.ElapsedMilliseconds, 0, 150);
+        Assert.NotEqual(motion, animator.state);
     }
 }
