@@ -3,7 +3,8 @@
 // files), and runs frames on the player's input, read from standard input one action a line:
 //   click NAME             press and release on the named object (refused when it is off the screen)
 //   click                  press and release on empty screen
-//   drag NAME DX DY N      press on the named object, move by DX, DY pixels, hold N frames, release
+//   drag NAME DX DY N [M]  press on the named object, move by DX, DY pixels over N frames, hold still
+//                          M frames (none if left out), release
 //   wait N                 run N frames
 // After each line it prints what the screen shows. The save files are kept in ./save.
 using System;
@@ -46,7 +47,7 @@ static class Program
             {
                 "wait" => Frames(int.Parse(w[1]), false),
                 "click" => Click(w.Length > 1 ? w[1] : null),
-                "drag" => Drag(w[1], float.Parse(w[2]), float.Parse(w[3]), int.Parse(w[4])),
+                "drag" => Drag(w[1], float.Parse(w[2]), float.Parse(w[3]), int.Parse(w[4]), w.Length > 5 ? int.Parse(w[5]) : 0),
                 _ => Say($"unknown: {line}")
             };
             if (!going) return 0;
@@ -96,11 +97,16 @@ static class Program
 
     static bool Click(string name) => (!Press(name) || Frames(1, false)) && Player.scene != null;
 
-    static bool Drag(string name, float dx, float dy, int hold)
+    static bool Drag(string name, float dx, float dy, int frames, int still)
     {
         if (!Press(name)) return Player.scene != null;
-        mouse = new Vector3(mouse.x + dx, mouse.y + dy, 0);
-        if (!Frames(hold, true)) return false;
+        Vector3 start = mouse;
+        for (int i = 1; i <= frames; i++)
+        {
+            mouse = new Vector3(start.x + dx * i / frames, start.y + dy * i / frames, 0);
+            if (!Frames(1, true)) return false;
+        }
+        if (!Frames(still, true)) return false;
         Show();
         return Frames(1, false);
     }

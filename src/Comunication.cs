@@ -360,9 +360,11 @@ public class Comunication : MonoBehaviour
                 mousecounter=0;
             }
             //座標が違うなら行動している
+            // The position is kept, so the next frame compares against this one.
             else
             {
                 mousedrag1=true;
+                Pos = Input.mousePosition;
             }
         }
 
@@ -692,8 +694,6 @@ public class Comunication : MonoBehaviour
             CubismBlendToValue(headnadeTrue,0);
             CubismBlendToValue(headnade,0);
             CubismBlendToValue(FavoraParam,0);
-            // Since FavoraParam2 is also zeroed in the branch below when the second area is not
-            // touched, the head blush expression is overwritten unless Overflag is 2.
             CubismBlendToValue(FavoraParam2,0);
         }
 
@@ -712,7 +712,11 @@ public class Comunication : MonoBehaviour
             CubismBlendToValue(Busthand2,0);
             CubismBlendToValue(Bustnade1,0);
             CubismBlendToValue(Bustnade2,0);
-            CubismBlendToValue(FavoraParam2,0);
+            // Not while the head is stroked, so that the blush that Favora set stays.
+            if(Overflag!=1)
+            {
+                CubismBlendToValue(FavoraParam2,0);
+            }
         }
 
         // After play ends every parameter is returned to zero, whatever the branches above set.

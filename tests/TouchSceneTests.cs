@@ -5,7 +5,7 @@ public class TouchSceneTests
     [Fact]
     public void StrokingTheHeadMovesTheModelAndTheGauges()
     {
-        string[] s = Play.Run(Play.Folder(), "MainScene", "click Botan1", "wait 299", "drag Square1 20 0 30", "wait 30", "drag Square2 20 20 30");
+        string[] s = Play.Run(Play.Folder(), "MainScene", "click Botan1", "wait 299", "drag Square1 20 0 30 60", "wait 30", "drag Square2 20 20 30");
         Assert.Contains("param 5 0.4\nparam 11 1", s[2]);
         Assert.Contains("slider Canvas1 0.005\nslider Canvas2 0.975", s[2]);
         Assert.DoesNotContain("param", s[3]);
