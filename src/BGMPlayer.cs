@@ -10,7 +10,8 @@ public class BGMPlayer: MonoBehaviour
     // 再生ストップ
     public void BGMStop()
     {
-        // Update restarts playback next frame unless flag is false.
+        // flag false keeps Update from starting it again next frame.
+        flag = false;
         bgm.Stop();
     }
 
