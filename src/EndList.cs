@@ -202,8 +202,8 @@ public class EndList : MonoBehaviour
             Init=false;
         }
 
-        // Clicflag lets only the first choice take effect, so later clicks on entries are ignored
-        // while a transition runs.
+        // Clicflag lets only the first choice, an entry or the title, take effect, so later clicks
+        // on entries are ignored while a transition runs.
         if(ClicEvent()=="endlist4"&&Clicflag==false)
         {
             Clicflag=true;
@@ -226,6 +226,7 @@ public class EndList : MonoBehaviour
         if(ClicEvent()=="Botan1"&&Clicflag==false)                      
         {
             flag=true;
+            Clicflag=true;
         }
 
         if(flag)

@@ -18,7 +18,7 @@ public class EndListTests
         Assert.DoesNotContain("asked for", s[4]);
         Assert.Contains("asked for ClearScene1", s[5]);
 
-        s = Play.Run(dir, "EndList", "wait 1", "click Botan1", "wait 178");
-        Assert.Contains("asked for TitleScene", s[2]);
+        s = Play.Run(dir, "EndList", "wait 1", "click Botan1", "click endlist4", "wait 176");
+        Assert.Contains("asked for TitleScene at frame 181", s[3]);
     }
 }
