@@ -616,14 +616,14 @@ public class Comunication : MonoBehaviour
         if(Objectflag==1)                       
         {
             Overflag=1;
-            GetMove1((float) MouseX);           
+            GetMove1(MouseX);           
         }
         
         //その他に触れた場合
         if(Objectflag==2)                       
         {
             Overflag=2;
-            GetMove2((float) MouseX,(float) MouseY);
+            GetMove2(MouseX,MouseY);
         }
         //ボタンが押されたかの判定
         if(mouseflag)                           
