@@ -161,14 +161,14 @@ public class Live2DAnimation1 : MonoBehaviour
             animator.runtimeAnimatorController=animec;
 
             //gifの取得
-            GameObject gifplayer1 = GameObject.Find("RawImage");
-            gifplayer=gifplayer1.GetComponent<GifPlayer>();
-            GameObject gifplayer3 = GameObject.Find("RawImage2");
-            gifplayer2=gifplayer3.GetComponent<GifPlayer>(); 
+            GameObject gif = GameObject.Find("RawImage");
+            gifplayer=gif.GetComponent<GifPlayer>();
+            GameObject gif2 = GameObject.Find("RawImage2");
+            gifplayer2=gif2.GetComponent<GifPlayer>(); 
 
             //ステータスの取得
-            GameObject Datapbject = GameObject.Find("DataObject2");
-            status=Datapbject.GetComponent<Status>();
+            GameObject DataObject2 = GameObject.Find("DataObject2");
+            status=DataObject2.GetComponent<Status>();
 
             Init=false;
         }

@@ -120,8 +120,8 @@ public class Live2DAnimation2 : MonoBehaviour
             animator = this.GetComponent<Animator>();
             animator.runtimeAnimatorController = animec;
 
-            GameObject textGameObject = GameObject.Find("RawImage");
-            gifplayer = textGameObject.GetComponent<GifPlayer>();
+            GameObject gif = GameObject.Find("RawImage");
+            gifplayer = gif.GetComponent<GifPlayer>();
 
 
             Init = false;

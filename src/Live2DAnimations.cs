@@ -119,8 +119,8 @@ public class Live2DAnimations : MonoBehaviour
             animator = this.GetComponent<Animator>();
             animator.runtimeAnimatorController = animec;
 
-            GameObject textGameObject = GameObject.Find("RawImage");
-            gifplayer = textGameObject.GetComponent<GifPlayer>();
+            GameObject gif = GameObject.Find("RawImage");
+            gifplayer = gif.GetComponent<GifPlayer>();
 
             GameObject SettingObject = GameObject.Find("AudioSource");
             bgmplayer = SettingObject.GetComponent<BGMPlayer>();

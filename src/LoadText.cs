@@ -169,8 +169,8 @@ public class LoadText : MonoBehaviour
 
         if (Init == true)
         {
-            GameObject textGameObject = GameObject.Find("setsuna_v");
-            animator = textGameObject.GetComponent<Live2DAnimations>();
+            GameObject model = GameObject.Find("setsuna_v");
+            animator = model.GetComponent<Live2DAnimations>();
             Init = false;
         }
 

@@ -169,8 +169,8 @@ public class LoadText2 : MonoBehaviour
 
         if (Init == true)
         {
-            GameObject textGameObject = GameObject.Find("setsuna_v");
-            animator = textGameObject.GetComponent<Live2DAnimation2>();
+            GameObject model = GameObject.Find("setsuna_v");
+            animator = model.GetComponent<Live2DAnimation2>();
             Init = false;
         }
 

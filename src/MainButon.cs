@@ -39,10 +39,10 @@ public class MainButon : MonoBehaviour
 
     void Load()
     {
-        GameObject textGameObject1 = GameObject.Find("RawImage");
-        gifplayer = textGameObject1.GetComponent<GifPlayer>();
-        GameObject textGameObject2 = GameObject.Find("DataObject2");
-        status = textGameObject2.GetComponent<Status>();
+        GameObject gif = GameObject.Find("RawImage");
+        gifplayer = gif.GetComponent<GifPlayer>();
+        GameObject DataObject2 = GameObject.Find("DataObject2");
+        status = DataObject2.GetComponent<Status>();
         GameObject Object = GameObject.Find("AudioSource");
         bgmplayer = Object.GetComponent<BGMPlayer>();
     }
