@@ -93,8 +93,7 @@ public class Live2DAnimation1 : MonoBehaviour
     }
 
     /// <summary>
-    /// AnimationEnd is not called in the shown code, so it is likely hooked from an animation
-    /// event.
+    /// Takes no callers in code: the animation event at the end of the last motion calls it.
     /// </summary>
     private void AnimationEnd()                      
     {
